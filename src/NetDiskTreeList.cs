@@ -16,12 +16,10 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using NetDiskBase.NetDiskEntityType;
 using NetDiskDynDataSetManager;
 using NetDiskDynDataSetManager.AllForm;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Docking.Helpers;
 using NetDiskFileTransfer;
 using MessageManager;
 using PublicVariable;
@@ -414,8 +412,8 @@ namespace NetDiskLib
 					string vName = InputBoxWindow.InputBox("重命名", "请输入新文件夹名", tagBase.JDBT);
 					if (vName != null)
 					{
-						DynamicDataSetManager.GetInstance(tagBase.YHM,_UserName).ModifyEntity(new TagEntity(),tagBase);
 						tagBase.JDBT = vName;
+						DynamicDataSetManager.GetInstance(tagBase.YHM,_UserName).ModifyEntity(new TagEntity(),tagBase);
 						mySourceTree.FocusedNode.SetValue(column0,vName);            
 					}	
 				}

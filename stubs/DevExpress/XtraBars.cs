@@ -95,7 +95,7 @@ namespace DevExpress.XtraBars
 
     public class Bar
     {
-        internal readonly ToolStrip View = new ToolStrip { Dock = DockStyle.None, GripStyle = ToolStripGripStyle.Hidden };
+        internal readonly ToolStrip View = new ToolStrip { Dock = System.Windows.Forms.DockStyle.None, GripStyle = ToolStripGripStyle.Hidden };
 
         public string BarName { get; set; }
         public int DockCol { get; set; }
@@ -105,7 +105,7 @@ namespace DevExpress.XtraBars
         public BarOptions OptionsBar { get; } = new BarOptions();
         public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
         public string Text { get { return View.Text; } set { View.Text = value; } }
-        public bool Visible { get { return View.Available; } set { View.Available = value; } }
+        public bool Visible { get { return View.Visible; } set { View.Visible = value; } }
     }
 
     /// <summary>The strip along one side of the form that holds the bars docked there.</summary>
