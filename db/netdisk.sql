@@ -28,12 +28,11 @@ CREATE TABLE YHPZ (
     PRIMARY KEY (YHM, MC)
 );
 
-CREATE SEQUENCE NETDISK_ID_SEQ;
+CREATE SEQUENCE NETDISK_ID_SEQ START 101;
 
 INSERT INTO YHXX VALUES ('demo', '演示用户', 1, 1, 'KJ01'), ('guest', '来宾用户', 1, 1, 'KJ01');
 
 -- 示例：demo 的资源（我的资源/文档），guest 的“来宾资料”共享给 demo
-SELECT setval('NETDISK_ID_SEQ', 100);
 INSERT INTO YHPZ VALUES
 ('demo', 'NetDiskSource', '<NetDiskSource><TagEntity><JD_ID>1</JD_ID><SJJD_ID>0</SJJD_ID><JDBT>我的资源</JDBT><ML_ID>1</ML_ID><XT_ID>1</XT_ID><WJ_ID>0</WJ_ID></TagEntity><TagEntity><JD_ID>2</JD_ID><SJJD_ID>1</SJJD_ID><JDBT>文档</JDBT><ML_ID>1</ML_ID><XT_ID>1</XT_ID><WJ_ID>0</WJ_ID></TagEntity></NetDiskSource>'),
 ('guest', 'NetDiskSource', '<NetDiskSource><TagEntity><JD_ID>3</JD_ID><SJJD_ID>0</SJJD_ID><JDBT>来宾资料</JDBT><ML_ID>1</ML_ID><XT_ID>1</XT_ID><WJ_ID>0</WJ_ID></TagEntity><TagEntity><JD_ID>4</JD_ID><SJJD_ID>3</SJJD_ID><JDBT>照片</JDBT><ML_ID>1</ML_ID><XT_ID>1</XT_ID><WJ_ID>0</WJ_ID></TagEntity></NetDiskSource>');
