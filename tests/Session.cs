@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DataCommunications;
+using DevExpress.XtraBars;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using NetDiskExample;
+using NetDiskLib;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NetDiskLib.Tests
+{
+    /// <summary>
+    /// The program as a user starts it (the example's main form), with the modal dialogs it opens
+    /// answered in turn from a timer, and every message box it shows recorded.
+    /// </summary>
+    public sealed class Session : IDisposable
+    {
+        public readonly List<string> Messages = new List<string>();
+        readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
+        readonly HashSet<Form> handled = new HashSet<Form>();
+        readonly Timer timer = new Timer { Interval = 50 };
+        public readonly Form Main;
+        public readonly NetDiskTreeList Tree;
+
+        public Session(string userName)
+        {
+            timer.Tick += delegate { AnswerDialog(); };
+            timer.Start();
+            Main = Program.CreateMainForm(userName);
+            Main.Show();
+            Application.DoEvents();
+            Tree = (NetDiskTreeList)Main.Controls.OfType<Panel>().Single().Controls[0];
+        }
+
+        public NetDiskListView List { get { return Tree.ListView; } }
+        public TreeList MyTree { get { return Get<TreeList>(Tree, "mySourceTree"); } }
+        public TreeList ShareTree { get { return Get<TreeList>(Tree, "shareTree"); } }
+        public ListView Items { get { return Get<ListView>(List, "listView"); } }
+
+        /// <summary>A user the database did not know, in a space of its own unless one is given.</summary>
+        public static string NewUser(string kjid = null)
+        {
+            string name = "t" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            DataCommunication.GetInstance().Execute("INSERT INTO YHXX VALUES (@p0, @p1, 1, 1, @p2)", name, name + "全称", kjid ?? name);
+            return name;
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>Clicks a bar or popup item of a control, as its menu does.</summary>
+        public static void Click(object control, string item)
+        {
+            Get<BarItem>(control, item).PerformClick();
+            Application.DoEvents();
+        }
+
+        public static void RightClick(object control, string handler)
+        {
+            Call(control, handler, null, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+        }
+
+        public void Answer(params Action<Form>[] steps)
+        {
+            foreach (Action<Form> step in steps)
+                answers.Enqueue(step);
+        }
+
+        public static Action<Form> Input(string text)
+        {
+            return form =>
+            {
+                form.Controls.OfType<TextBox>().Single().Text = text;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+        }
+
+        public static readonly Action<Form> Ok = form => form.DialogResult = DialogResult.OK;
+        public static readonly Action<Form> Cancel = form => form.DialogResult = DialogResult.Cancel;
+
+        /// <summary>Chooses a file or folder in an open or folder dialog.</summary>
+        public static Action<Form> Choose(string path)
+        {
+            return form =>
+            {
+                object dialog = Get<object>(form, "owner");
+                if (dialog is FileDialog)
+                    dialog.GetType().BaseType.GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, new[] { path });
+                else
+                    dialog.GetType().GetField("selectedPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, path);
+                form.DialogResult = DialogResult.OK;
+            };
+        }
+
+        public static string[] Names(TreeListNodes nodes)
+        {
+            return nodes.Cast<TreeListNode>().Select(n => n.Tag is NetDiskBase.EntityBase.TagEntityBase
+                ? ((NetDiskBase.EntityBase.TagEntityBase)n.Tag).JDBT : ((NetDiskBase.EntityBase.UserEntityBase)n.Tag).YHMQC).ToArray();
+        }
+
+        public string[] ListNames()
+        {
+            return Items.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        }
+
+        void AnswerDialog()
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !handled.Contains(f));
+            if (dialog == null)
+                return;
+            handled.Add(dialog);
+            FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (text != null)
+                Messages.Add(dialog.Text + "：" + text.GetValue(dialog));
+            try
+            {
+                (answers.Count > 0 ? answers.Dequeue() : Cancel)(dialog);
+            }
+            catch (Exception e)
+            {
+                Messages.Add("answer failed: " + e.Message);
+                dialog.DialogResult = DialogResult.Cancel;
+            }
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            foreach (Form child in Main.MdiChildren)
+                child.Dispose();
+            Main.Dispose();
+            Assert.Empty(answers);
+        }
+    }
+}
