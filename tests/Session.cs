@@ -111,6 +111,24 @@ namespace NetDiskLib.Tests
                 ? ((NetDiskBase.EntityBase.TagEntityBase)n.Tag).JDBT : ((NetDiskBase.EntityBase.UserEntityBase)n.Tag).YHMQC).ToArray();
         }
 
+        /// <summary>Makes a folder with 新建目录 of the tree: under the parent, or the root of an empty tree.</summary>
+        public TreeListNode NewFolder(TreeListNode parent, string name)
+        {
+            if (parent != null)
+                MyTree.FocusedNode = parent;
+            Answer(Input(name));
+            Click(Tree, "NewFolderBtnItem");
+            return (parent == null ? MyTree.Nodes : parent.Nodes).Cast<TreeListNode>().Last();
+        }
+
+        public ListViewItem Select(string name)
+        {
+            ListViewItem item = Items.Items.Cast<ListViewItem>().Single(i => i.Text == name);
+            item.Selected = true;
+            item.Focused = true;
+            return item;
+        }
+
         public string[] ListNames()
         {
             return Items.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
