@@ -98,7 +98,10 @@ namespace NetDiskLib.Tests
             {
                 object dialog = Get<object>(form, "owner");
                 if (dialog is FileDialog)
-                    dialog.GetType().BaseType.GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, new[] { path });
+                {
+                    typeof(FileDialog).GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, new[] { path });
+                    typeof(FileDialog).GetField("disable_form_closed_event", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, true);
+                }
                 else
                     dialog.GetType().GetField("selectedPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, path);
                 form.DialogResult = DialogResult.OK;
@@ -119,6 +122,26 @@ namespace NetDiskLib.Tests
             Answer(Input(name));
             Click(Tree, "NewFolderBtnItem");
             return (parent == null ? MyTree.Nodes : parent.Nodes).Cast<TreeListNode>().Last();
+        }
+
+        /// <summary>Uploads a local file or folder into the focused folder with a list view item (上传, 上传文件夹).</summary>
+        public void Upload(string item, string path)
+        {
+            Answer(Choose(path));
+            Click(List, item);
+        }
+
+        public static string LocalFolder()
+        {
+            return System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        }
+
+        public static string LocalFile(string folder, string name, string text)
+        {
+            System.IO.Directory.CreateDirectory(folder);
+            string path = System.IO.Path.Combine(folder, name);
+            System.IO.File.WriteAllText(path, text);
+            return path;
         }
 
         public ListViewItem Select(string name)
