@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -45,11 +46,13 @@ namespace NetDiskDynDataSetManager.AllForm
             AcceptButton = ok;
 
             DataCommunication data = DataCommunication.GetInstance();
-            DataTable shared = data.Query("SELECT GXYHM FROM GXJL WHERE YHM = @p0 AND JD_ID = @p1", loginUser, tag.JD_ID);
+            List<string> shared = new List<string>();
+            foreach (DataRow row in data.Query("SELECT GXYHM FROM GXJL WHERE YHM = @p0 AND JD_ID = @p1", loginUser, tag.JD_ID).Rows)
+                shared.Add((string)row[0]);
             foreach (DataRow row in data.Query("SELECT YHM, YHMQC FROM YHXX WHERE KJID = @p0 AND YHM <> @p1 ORDER BY YHM", kjid, loginUser).Rows)
             {
                 UserEntityBase user = new UserEntityBase { YHM = (string)row[0], YHMQC = (string)row[1] };
-                users.Items.Add(user, shared.Select("GXYHM = '" + user.YHM.Replace("'", "''") + "'").Length > 0);
+                users.Items.Add(user, shared.Contains(user.YHM));
             }
         }
 
