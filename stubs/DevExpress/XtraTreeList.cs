@@ -59,6 +59,7 @@ namespace DevExpress.XtraTreeList
         internal readonly TreeView View = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         readonly List<TreeListNode> unboundNodes = new List<TreeListNode>();
         TreeListNode focusedNode;
+        MouseButtons pressedButton;
 
         public TreeList()
         {
@@ -70,8 +71,15 @@ namespace DevExpress.XtraTreeList
                 if (BeforeExpand != null)
                     BeforeExpand(this, new BeforeExpandEventArgs((TreeListNode)e.Node.Tag));
             };
-            View.MouseDown += delegate(object sender, MouseEventArgs e) { OnMouseDown(e); };
-            View.MouseClick += delegate(object sender, MouseEventArgs e) { OnMouseClick(e); };
+            View.MouseDown += delegate(object sender, MouseEventArgs e) { pressedButton = e.Button; OnMouseDown(e); };
+            // A click anywhere on the tree, over a node or not: Mono's TreeView raises MouseClick only over a node.
+            View.MouseUp += delegate(object sender, MouseEventArgs e)
+            {
+                if (pressedButton != e.Button)
+                    return;
+                pressedButton = MouseButtons.None;
+                OnMouseClick(e);
+            };
         }
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
