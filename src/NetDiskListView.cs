@@ -817,6 +817,10 @@ namespace NetDiskLib
                         _fileTransfer.UserName = _username;
                         _fileTransfer.FTPPort = _port;
 
+                        //下载的文件须在所选目录内
+                        foreach (DownloadFileEntityBase entity in temp)
+                            if (!Path.GetFullPath(Path.Combine(entity.LocalDir, entity.LocalFileName)).StartsWith(Path.GetFullPath(localDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                                throw new Exception("下载路径超出所选目录：" + entity.LocalFileName);
                         _fileTransfer.DownloadFiles(temp);
                     }
                     else
@@ -1100,10 +1104,10 @@ namespace NetDiskLib
                                         }
                                     }
                                 }
-                                else
-                                {
-                                    DevExpress.XtraEditors.XtraMessageBox.Show("无子节点", "提示");
-                                }
+                            }
+                            else
+                            {
+                                DevExpress.XtraEditors.XtraMessageBox.Show("无子节点", "提示");
                             }
                         }
                     }
@@ -1309,7 +1313,7 @@ namespace NetDiskLib
             {
                 if (SelectedNode != null)
                 {
-                    if (synTransferFolderState&&folderName!=null&& pFolderName!=null&& synTransferFolderEntity[pFolderName]!=null)
+                    if (synTransferFolderState&&folderName!=null&& pFolderName!=null&& synTransferFolderEntity.ContainsKey(pFolderName))
                     {
                         TagEntityBase _Tag = synTransferFolderEntity[pFolderName];
                         TagEntityBase tag = new TagEntityBase();
@@ -1318,7 +1322,7 @@ namespace NetDiskLib
                         tag.JDBT = folderName;
                         tag.SJJD_ID = _Tag.JD_ID;
                         NetDiskDynDataSetManager.DynamicDataSetManager.GetInstance(_Tag.YHM, _UserName).AddEntity(new TagEntity(), tag);
-                        synTransferFolderEntity.Add(folderName, tag);
+                        synTransferFolderEntity[folderName] = tag;
                     }
                     else if (SelectedNode.Tag is TagEntityBase)//目录中的根
                     {
@@ -1330,7 +1334,7 @@ namespace NetDiskLib
                         tag.JDBT = folderName;
                         tag.SJJD_ID = _Tag.JD_ID;
                         NetDiskDynDataSetManager.DynamicDataSetManager.GetInstance(_Tag.YHM, _UserName).AddEntity(new TagEntity(), tag);
-                        synTransferFolderEntity.Add(folderName, tag);
+                        synTransferFolderEntity[folderName] = tag;
                     }
                 }
             }
@@ -1354,7 +1358,7 @@ namespace NetDiskLib
                 TagEntityBase _Tag = null;
                 if (SelectedNode != null && SelectedNode.Tag != null)
                 {
-                    if (pFolderName != null && synTransferFolderEntity[pFolderName] != null)
+                    if (pFolderName != null && synTransferFolderEntity.ContainsKey(pFolderName))
                     {
                         _Tag = synTransferFolderEntity[pFolderName];
                     }

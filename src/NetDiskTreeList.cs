@@ -377,13 +377,16 @@ namespace NetDiskLib
 							{
 								//删除用户节点
 								DynamicDataSetManager.GetInstance(tagBase1.YHM,_UserName).DeleteEntity(new TagEntity(),fileArray[index]);
+								//子节点下的节点也一并删除
+								fileArray.AddRange(DynamicDataSetManager.GetInstance(tagBase1.YHM,_UserName).GetEntity(new NetDiskSQLFilter().EqualTo("ML_ID",tagBase1.ML_ID).
+									EqualTo("XT_ID",tagBase1.XT_ID).EqualTo("SJJD_ID",((TagEntityBase)fileArray[index]).JD_ID).ToString().Replace("Where",""),new TagEntity()));
 							}
 						}
 
 						mySourceTree.SetFocusedNode(node.ParentNode);
 						//删除用户节点
 						DynamicDataSetManager.GetInstance(tagBase1.YHM,_UserName).DeleteEntity(new TagEntity(),tagBase1);
-						mySourceTree.Nodes.Remove(node);					
+						(node.ParentNode == null ? mySourceTree.Nodes : node.ParentNode.Nodes).Remove(node);					
 						
 						//需要发布刷新事件
 						if(this.NeedRefreshList!=null)

@@ -38,6 +38,7 @@ namespace NetDiskLib.Tests
             string local = Path.Combine(Session.LocalFolder(), "docs");
             Session.LocalFile(local, "a.txt", "A");
             Session.LocalFile(Path.Combine(local, "sub"), "b.txt", "B");
+            Session.LocalFile(Path.Combine(local, "other", "sub"), "c.txt", "C");
             using (Session s = new Session(user))
             {
                 TreeListNode root = s.NewFolder(null, "R");
@@ -47,10 +48,12 @@ namespace NetDiskLib.Tests
                 Assert.Equal(new[] { "docs" }, s.ListNames());
                 TreeListNode docs = root.Nodes.FirstNode;
                 Assert.Equal(new[] { "docs" }, Session.Names(root.Nodes));
-                Assert.Equal(new[] { "sub" }, Session.Names(docs.Nodes));
+                Assert.Equal(new[] { "other", "sub" }, Session.Names(docs.Nodes).OrderBy(n => n));
+                s.MyTree.FocusedNode = docs.Nodes.Cast<TreeListNode>().Single(n => ((NetDiskBase.EntityBase.TagEntityBase)n.Tag).JDBT == "other").Nodes.FirstNode;
+                Assert.Equal(new[] { "c.txt" }, s.ListNames());
                 s.MyTree.FocusedNode = docs;
-                Assert.Equal(new[] { "a.txt", "sub" }, s.ListNames().OrderBy(n => n));
-                Assert.Equal(new[] { "A", "B" }, Directory.GetFiles(Path.Combine(FtpDir, user)).Select(File.ReadAllText).OrderBy(t => t));
+                Assert.Equal(new[] { "a.txt", "other", "sub" }, s.ListNames().OrderBy(n => n));
+                Assert.Equal(new[] { "A", "B", "C" }, Directory.GetFiles(Path.Combine(FtpDir, user)).Select(File.ReadAllText).OrderBy(t => t));
                 Assert.Empty(s.Messages);
             }
         }

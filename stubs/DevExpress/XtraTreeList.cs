@@ -226,14 +226,10 @@ namespace DevExpress.XtraTreeList.Nodes
             views.Add(node.View);
         }
 
-        /// <summary>Removes the node from the collection that holds it.</summary>
         public void Remove(TreeListNode node)
         {
-            if (node.ParentNode != owner && node.ParentNode != null)
-            {
-                node.ParentNode.Nodes.Remove(node);
+            if (!nodes.Contains(node))
                 return;
-            }
             Forget(node);
             nodes.Remove(node);
             views.Remove(node.View);
