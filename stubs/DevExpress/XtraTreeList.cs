@@ -63,7 +63,7 @@ namespace DevExpress.XtraTreeList
 
         public TreeList()
         {
-            Nodes = new TreeListNodes(View.Nodes, null);
+            Nodes = new TreeListNodes(View.Nodes);
             Controls.Add(View);
             View.AfterSelect += delegate(object sender, TreeViewEventArgs e) { FocusedNode = (TreeListNode)e.Node.Tag; };
             View.BeforeExpand += delegate(object sender, TreeViewCancelEventArgs e)
@@ -177,7 +177,7 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             View = new TreeNode(text) { Tag = this };
             ParentNode = parentNode;
-            Nodes = new TreeListNodes(View.Nodes, this);
+            Nodes = new TreeListNodes(View.Nodes);
         }
 
         public object Tag { get; set; }
@@ -209,12 +209,10 @@ namespace DevExpress.XtraTreeList.Nodes
     {
         readonly List<TreeListNode> nodes = new List<TreeListNode>();
         readonly TreeNodeCollection views;
-        readonly TreeListNode owner;
 
-        internal TreeListNodes(TreeNodeCollection views, TreeListNode owner)
+        internal TreeListNodes(TreeNodeCollection views)
         {
             this.views = views;
-            this.owner = owner;
         }
 
         public int Count { get { return nodes.Count; } }
