@@ -110,8 +110,8 @@ namespace NetDiskLib
 		    ApplyGlobalUIResource();
 
 			form2 = new ListViewForm();
-            ((BarItem)this.UpFileBtnItem).Visibility = BarItemVisibility.Never;
-			((BarItem)this.UpFolderBtnItem).Visibility = BarItemVisibility.Never;
+            this.UpFileBtnItem.Visibility = BarItemVisibility.Never;
+			this.UpFolderBtnItem.Visibility = BarItemVisibility.Never;
 
 			mySourceTree.Nodes.Clear();
 
@@ -212,7 +212,7 @@ namespace NetDiskLib
 			{
 				mySourceTree.MouseClick-=new System.Windows.Forms.MouseEventHandler(mySourceTree_MouseClick);
 
-				((BarItem)this.RefreshBtnIte).Visibility = BarItemVisibility.Never;
+				this.RefreshBtnIte.Visibility = BarItemVisibility.Never;
 
 				needSubUserSource = false;
 			}
