@@ -401,14 +401,13 @@ namespace NetDiskLib
         /// <summary>
         /// 追加一个新项目
         /// </summary>
-        /// <param name="_tag">项目的具体信息</param>
-        private void AppendItem(TagEntityBase _tag)
+        /// <param name="tag">项目的具体信息</param>
+        private void AppendItem(TagEntityBase tag)
         {
             try
             {
-                //_tag中的WJ_ID等于0表示文件夹，否则表示文件
+                //tag中的WJ_ID等于0表示文件夹，否则表示文件
                 ListViewItem lvItem = null;
-                TagEntityBase tag = _tag;
                 if (tag.WJ_ID == 0)//文件夹
                 {
                     lvItem = new ListViewItem(new String[] { tag.JDBT, "", "", "" });

@@ -948,9 +948,7 @@ namespace NetDiskLib
 		/// <returns></returns>
 		public string DirectoryName(string path)
 		{
-			string result="";
-			result = path.Substring(path.LastIndexOf("\\")+1);
-			return result;
+			return path.Substring(path.LastIndexOf("\\")+1);
 		}
 
 		private void InitializeComponent()
