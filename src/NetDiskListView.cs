@@ -428,8 +428,8 @@ namespace NetDiskLib
                     System.Collections.ArrayList objs = NetDiskDynDataSetManager.DynamicDataSetManager.GetInstance(tag.YHM,_UserName).GetEntity(_filter.ToString().StartsWith("Where") ? _filter.ToString().Replace("Where", "") : _filter.ToString(), new FileEntity());
                     if (objs!=null&& objs.Count>0)
                     {
-                        FileEntityBase tag1 = objs[0] as FileEntityBase;
-                        lvItem = new ListViewItem(new String[] { tag.JDBT, tag1.WJLX.ToString(), tag1.SCZ, Convert.ToString(tag1.SCRQ) });
+                        FileEntityBase fileTag = objs[0] as FileEntityBase;
+                        lvItem = new ListViewItem(new String[] { tag.JDBT, fileTag.WJLX.ToString(), fileTag.SCZ, Convert.ToString(fileTag.SCRQ) });
                         lvItem.Tag = tag;
                         lvItem.ImageIndex = 2;//图片
                     }
@@ -1213,19 +1213,19 @@ namespace NetDiskLib
                 {
                     if (li.Tag is TagEntityBase)
                     {
-                        TagEntityBase isTag = (TagEntityBase)li.Tag;
-                        if (isTag.WJ_ID.Equals(0))
+                        TagEntityBase tag = (TagEntityBase)li.Tag;
+                        if (tag.WJ_ID.Equals(0))
                         {
                             listView.Items.Clear();
-                            NetDiskSQLFilter _filter = new NetDiskSQLFilter().EqualTo("ML_ID", isTag.ML_ID).EqualTo("XT_ID", isTag.XT_ID).EqualTo("SJJD_ID", isTag.JD_ID);
-                            System.Collections.ArrayList tags = NetDiskDynDataSetManager.DynamicDataSetManager.GetInstance(isTag.YHM,_UserName).GetTagEntityWithShareInfo(_filter.ToString().StartsWith("Where") ? _filter.ToString().Replace("Where", "") : _filter.ToString(), new TagEntity());
+                            NetDiskSQLFilter _filter = new NetDiskSQLFilter().EqualTo("ML_ID", tag.ML_ID).EqualTo("XT_ID", tag.XT_ID).EqualTo("SJJD_ID", tag.JD_ID);
+                            System.Collections.ArrayList tags = NetDiskDynDataSetManager.DynamicDataSetManager.GetInstance(tag.YHM,_UserName).GetTagEntityWithShareInfo(_filter.ToString().StartsWith("Where") ? _filter.ToString().Replace("Where", "") : _filter.ToString(), new TagEntity());
                             for (int i = 0; i < tags.Count; i++)
                             {
                                 AppendItem((TagEntityBase)tags[i]);
                             }
 
                             if (openedFolder != null)
-                                openedFolder(isTag);
+                                openedFolder(tag);
                         }
                     }
                 }

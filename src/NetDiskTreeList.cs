@@ -109,7 +109,7 @@ namespace NetDiskLib
 
 		    ApplyGlobalUIResource();
 
-			form2 = new ListViewForm();
+			listViewForm = new ListViewForm();
             this.UpFileBtnItem.Visibility = BarItemVisibility.Never;
 			this.UpFolderBtnItem.Visibility = BarItemVisibility.Never;
 
@@ -205,7 +205,7 @@ namespace NetDiskLib
 				//初始化共享树
 				InitShareTree();
 
-				form2.Controls.Add(_listView);
+				listViewForm.Controls.Add(_listView);
 				_listView.Dock = DockStyle.Fill;
 			}
 			catch(Exception ex)
@@ -588,15 +588,15 @@ namespace NetDiskLib
 				for(int i = 0;i<users.Count;i++)
 				{
 					UserEntityBase userBase = (UserEntityBase)users[i];
-					TreeListNode node1 = shareTree.AppendNode(new object[]{userBase.YHMQC},null,userBase); //共享给我的人
+					TreeListNode userNode = shareTree.AppendNode(new object[]{userBase.YHMQC},null,userBase); //共享给我的人
 
 					//根据共享已人节点，查找该用户共享给我的书本资源
 					//当点击书本资源的情况下，查看此书本资源分享目录结构
 					//由此，可以确定，共享树每一层都是在树结构被选中的情况下才进行数据库操作
 
 					
-					node1.StateImageIndex = 2;
-					shareTree.AppendNode(new object[]{}, node1, "V"); //初始化之	，加个空节点
+					userNode.StateImageIndex = 2;
+					shareTree.AppendNode(new object[]{}, userNode, "V"); //初始化之	，加个空节点
 				}
 			}
 			catch(Exception e)
@@ -698,9 +698,9 @@ namespace NetDiskLib
 
 				if(parent != null && parent.IsMdiContainer)
 				{
-					form2.TopLevel = false;
-					form2.MdiParent = parent;
-					form2.Show();
+					listViewForm.TopLevel = false;
+					listViewForm.MdiParent = parent;
+					listViewForm.Show();
 				}
 				
 				if(SelectedDefultTree!=null)
@@ -721,9 +721,9 @@ namespace NetDiskLib
                         System.Windows.Forms.Form parent = GlobalProperty.GetInstance().GetPropertyValue("IMainForm") as System.Windows.Forms.Form;
 						if(parent != null && parent.IsMdiContainer)
 						{
-							form2.TopLevel = false;
-							form2.MdiParent = parent;
-							form2.Show();
+							listViewForm.TopLevel = false;
+							listViewForm.MdiParent = parent;
+							listViewForm.Show();
 						}
 						if(SelectedDefultTree!=null)
 							SelectedDefultTree(false);
@@ -1277,9 +1277,9 @@ namespace NetDiskLib
 		{
 			if( disposing && components != null )
 			{
-				if(form2 != null && !form2.IsDisposed)
+				if(listViewForm != null && !listViewForm.IsDisposed)
 				{
-					form2.Dispose();
+					listViewForm.Dispose();
 				}
 				components.Dispose();
 			}
@@ -1291,11 +1291,11 @@ namespace NetDiskLib
         {
             if (DialogResult.OK == XtraMessageBox.Show("要保存已创建的资源为一个新的版本吗？","提示",MessageBoxButtons.OKCancel))
             {
-                string sTemp = SystemConst.vUserResourceDir + "\\" + UserName;
-                if (File.Exists(sTemp + "\\NetDiskSource.xml"))
+                string userResourceDir = SystemConst.vUserResourceDir + "\\" + UserName;
+                if (File.Exists(userResourceDir + "\\NetDiskSource.xml"))
                 {
                     System.Data.DataSet systemConfigTreeInfoDs = new System.Data.DataSet();
-                    systemConfigTreeInfoDs.ReadXml(sTemp + "\\NetDiskSource.xml");
+                    systemConfigTreeInfoDs.ReadXml(userResourceDir + "\\NetDiskSource.xml");
                     if (!systemConfigTreeInfoDs.GetXml().Equals(""))
                     {
         
@@ -1335,7 +1335,7 @@ namespace NetDiskLib
         /// </summary>
         private bool needSubUserSource = true;
 
-        private ListViewForm form2 = null;
+        private ListViewForm listViewForm = null;
         #region"IComponent"
 
         #endregion
